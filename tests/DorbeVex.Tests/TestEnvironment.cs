@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using DorbeVex.Stubs;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DorbeVex.Tests
+{
+    /// <summary>
+    /// One backup server stand-in for the whole run; each test gets its own data folder
+    /// </summary>
+    public static class TestEnvironment
+    {
+        private static readonly string root = Path.Combine(Path.GetTempPath(), "dorbevex-tests-" + Guid.NewGuid().ToString("N"));
+
+        private static string serverFolder;
+
+        public static string NewFolder(string name)
+        {
+            var folder = Path.Combine(root, name + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Starts the server once, points the client at it and at a fresh data folder
+        /// </summary>
+        public static void Reset()
+        {
+            if (serverFolder == null)
+            {
+                serverFolder = NewFolder("server");
+                var port = FreePort();
+                new BackupServer(port, serverFolder).Start();
+                Environment.SetEnvironmentVariable("DORBEVEX_SERVER", string.Format("http://127.0.0.1:{0}/", port));
+            }
+            Environment.SetEnvironmentVariable("DORBEVEX_DATA", NewFolder("data"));
+        }
+
+        /// <summary>
+        /// Adds an account to the server and returns its login
+        /// </summary>
+        public static string AddAccount(string password = "secret", long space = 1L << 30, string state = "active")
+        {
+            var login = Guid.NewGuid().ToString("N") + "@example.com";
+            File.AppendAllText(Path.Combine(serverFolder, "accounts.txt"), string.Join("\t", login, password, space, state, login) + "\n");
+            return login;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
