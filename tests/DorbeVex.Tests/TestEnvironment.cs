@@ -38,6 +38,29 @@ namespace DorbeVex.Tests
                 Environment.SetEnvironmentVariable("DORBEVEX_SERVER", string.Format("http://127.0.0.1:{0}/", port));
             }
             Environment.SetEnvironmentVariable("DORBEVEX_DATA", NewFolder("data"));
+            Environment.SetEnvironmentVariable("DORBEVEX_UPLOAD_AGENT", AgentPath);
+        }
+
+        /// <summary>
+        /// The upload agent stand-in, built beside the tests
+        /// </summary>
+        public static string AgentPath
+        {
+            get
+            {
+                var testsOutput = AppDomain.CurrentDomain.BaseDirectory;
+                return Path.GetFullPath(Path.Combine(testsOutput.Replace(Path.Combine("tests", "DorbeVex.Tests"), Path.Combine("stubs", "SOSUploadAgent")), "SOSUploadAgent"));
+            }
+        }
+
+        public static void WaitFor(Func<bool> condition)
+        {
+            var deadline = DateTime.Now.AddSeconds(30);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < deadline, "timed out");
+                System.Threading.Thread.Sleep(50);
+            }
         }
 
         /// <summary>
