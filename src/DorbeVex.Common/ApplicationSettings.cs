@@ -27,7 +27,7 @@ namespace DorbeVex.Common
         /// </summary>
         public static string ServerAddress
         {
-            get { return FromEnvironment("DORBEVEX_SERVER", "http://localhost:8080/"); }
+            get { return FromEnvironment("DORBEVEX_SERVER", "http://127.0.0.1:8080/"); }
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using DorbeVex.Stubs;
 using Xunit;
 
@@ -71,6 +74,28 @@ namespace DorbeVex.Tests
             var login = Guid.NewGuid().ToString("N") + "@example.com";
             File.AppendAllText(Path.Combine(serverFolder, "accounts.txt"), string.Join("\t", login, password, space, state, login) + "\n");
             return login;
+        }
+
+        /// <summary>
+        /// Runs the call, answering each dialog that it shows with OK; returns the type and caption of each
+        /// </summary>
+        public static List<string> AnswerDialogs(Action call)
+        {
+            var shown = new List<string>();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Where(form => form.Visible && form.Modal).ToList())
+                    {
+                        shown.Add(form.GetType().Name + ": " + form.Text);
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                call();
+            }
+            return shown;
         }
 
         public static int FreePort()

@@ -258,7 +258,7 @@ namespace DorbeVex.Api
 
 		    try
 		    {
-                status = (ProcessHelper.IsLocalBackupRunning() ? BackupStatus.BackupRunning : BackupStatus.BackupNotRunning);
+                status = (ProcessHelper.IsLocalBackupRunning() ? BackupStatus.BackupIsRunning : BackupStatus.BackupNotRunning);
 		        return ResultCode.Success;
 		    }
 		    catch (Exception e)
