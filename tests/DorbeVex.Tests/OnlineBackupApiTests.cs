@@ -38,16 +38,8 @@ namespace DorbeVex.Tests
             string[] files, folders;
             Assert.Equal(ResultCode.UserNotAuthenticated, api.GetProtectedFilesOrFolders(out files, out folders));
 
-            var server = Environment.GetEnvironmentVariable("DORBEVEX_SERVER");
-            Environment.SetEnvironmentVariable("DORBEVEX_SERVER", string.Format("http://127.0.0.1:{0}/", TestEnvironment.FreePort()));
-            try
-            {
-                Assert.Equal(ResultCode.NoInternetConnection, new OnlineRecoveryApi().Login(login, "secret"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("DORBEVEX_SERVER", server);
-            }
+            TestEnvironment.WithServerAt(TestEnvironment.FreePort(),
+                () => Assert.Equal(ResultCode.NoInternetConnection, new OnlineRecoveryApi().Login(login, "secret")));
         }
 
         [Fact]

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using DorbeVex.Api;
@@ -88,8 +90,15 @@ namespace DorbeVex.Tests
             Assert.Equal(ResultCode.RefreshRecoveryDataNeverSuccessfulFinished, api.GetSystems(out list));
             Assert.Equal(ResultCode.RefreshRecoveryDataNeverSuccessfulFinished, api.GetFileVersionInfo("/a", "pc", out versions));
             Assert.Equal(ResultCode.NothingToStop, api.CancelRefreshRecoveryCache());
-            Assert.Equal(ResultCode.Success, api.RefreshRecoveryCache());
-            Assert.Equal(ResultCode.Success, api.CancelRefreshRecoveryCache());
+            // a server that never answers keeps the refresh running until it is cancelled
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            TestEnvironment.WithServerAt(((IPEndPoint)silent.LocalEndpoint).Port, () =>
+            {
+                Assert.Equal(ResultCode.Success, api.RefreshRecoveryCache());
+                Assert.Equal(ResultCode.Success, api.CancelRefreshRecoveryCache());
+            });
+            silent.Stop();
             Assert.Equal(ResultCode.RefreshRecoveryDataNeverSuccessfulFinished, api.GetSystems(out list));
 
             RefreshAndWait();

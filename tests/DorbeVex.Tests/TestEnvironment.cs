@@ -98,6 +98,23 @@ namespace DorbeVex.Tests
             return shown;
         }
 
+        /// <summary>
+        /// Runs the call with the client pointed at another server address
+        /// </summary>
+        public static void WithServerAt(int port, Action call)
+        {
+            var server = Environment.GetEnvironmentVariable("DORBEVEX_SERVER");
+            Environment.SetEnvironmentVariable("DORBEVEX_SERVER", string.Format("http://127.0.0.1:{0}/", port));
+            try
+            {
+                call();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DORBEVEX_SERVER", server);
+            }
+        }
+
         public static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
