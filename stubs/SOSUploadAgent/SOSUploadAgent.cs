@@ -18,7 +18,13 @@ namespace DorbeVex.Stubs
     {
         private static readonly ILog log = LogManager.GetLog(typeof(SOSUploadAgent));
 
-        public static int Main(string[] args)
+        public static void Main(string[] args)
+        {
+            // Mono's shutdown after Main returns at times never ends under load: exit at once instead
+            Environment.Exit(Run(args));
+        }
+
+        private static int Run(string[] args)
         {
             try
             {

@@ -86,8 +86,10 @@ namespace DorbeVex.Client.Library.TaskSheduler
                 return SOSUARunResult.TemporaryFilesError;
             }
 
-            using (Process.Start(new ProcessStartInfo(agentPath, "\"" + login + "\"") { UseShellExecute = false }))
+            using (var process = Process.Start(new ProcessStartInfo(agentPath, "\"" + login + "\"") { UseShellExecute = false }))
             {
+                // under Mono the new process takes the agent's name a moment later: wait, so the status says running
+                while (!ProcessHelper.IsUploadAgentRunning() && !process.WaitForExit(10)) { }
                 return SOSUARunResult.Success;
             }
         }
