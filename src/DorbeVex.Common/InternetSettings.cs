@@ -53,7 +53,7 @@ namespace DorbeVex.Common
         public void Save()
         {
             Directory.CreateDirectory(ApplicationSettings.DataFolder);
-            File.WriteAllLines(FilePath, new[] { ProxyEnable.ToString(), Address, Port.ToString(), User, Password });
+            File.WriteAllLines(FilePath, new[] { ProxyEnable.ToString(), Address, Port.ToString(), User, DataProtection.Protect(Password) });
         }
 
         internal static InternetSettings Load()
@@ -70,7 +70,7 @@ namespace DorbeVex.Common
                 Address = lines[1],
                 Port = int.Parse(lines[2]),
                 User = lines[3],
-                Password = lines[4]
+                Password = DataProtection.Unprotect(lines[4])
             };
         }
     }

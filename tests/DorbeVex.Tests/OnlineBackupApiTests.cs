@@ -7,6 +7,7 @@ using DorbeVex.Api;
 using DorbeVex.Api.Online;
 using DorbeVex.Api.Online.Backup;
 using DorbeVex.Api.Online.Recover;
+using DorbeVex.Client.Library;
 using DorbeVex.Client.Library.Tools;
 using DorbeVex.Common;
 using DorbeVex.Common.Remoting;
@@ -32,6 +33,7 @@ namespace DorbeVex.Tests
             Assert.Equal(ResultCode.WrongLoginOrPassword, api.Login(login, "wrong"));
             Assert.Equal(ResultCode.AccountExpired, api.Login(TestEnvironment.AddAccount(state: "expired"), "secret"));
             Assert.Equal(ResultCode.Success, api.Login(login, "secret"));
+            Assert.DoesNotContain("secret", File.ReadAllLines(Directory.GetFiles(ApplicationSettings.DataFolder, "*.account", SearchOption.AllDirectories).Single()));
             Assert.Equal(ResultCode.AlreadyAuthenticated, api.Login(login, "secret"));
 
             Assert.Equal(ResultCode.Success, api.Logout());
@@ -56,6 +58,7 @@ namespace DorbeVex.Tests
                 Assert.Equal(new object[] { true, "proxy.example.com", 8080, "user", "pass" }, new object[] { enable, address, port, user, password });
                 Assert.Equal(new object[] { true, "proxy.example.com", 8080 },
                     new object[] { InternetSettings.Load().ProxyEnable, InternetSettings.Load().Address, InternetSettings.Load().Port });
+                Assert.DoesNotContain("pass", File.ReadAllLines(Path.Combine(ApplicationSettings.DataFolder, "internet.settings")));
                 Assert.Equal(new Uri("http://proxy.example.com:8080/"), WebRequest.DefaultWebProxy.GetProxy(new Uri("http://backup.example.com/")));
             }
             finally
@@ -138,6 +141,8 @@ namespace DorbeVex.Tests
 
             Assert.Equal("reports@example.com", properties.ReportsEmailAddress);
             Assert.True(properties.SendEmailReport);
+            Global.AccountRepository.Save(api.Account);
+            Assert.True(Global.AccountRepository.Load(login).SendEmailReport);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using DorbeVex.Client.Library.Core.User;
+using DorbeVex.Common;
 using DorbeVex.Common.DB;
 
 namespace DorbeVex.Client.Library.Repositories
@@ -39,9 +40,10 @@ namespace DorbeVex.Client.Library.Repositories
             return new Account
             {
                 Login = lines[0],
-                Password = lines[1],
+                Password = DataProtection.Unprotect(lines[1]),
                 Space = long.Parse(lines[2]),
-                EmailAddressToSendReportsTo = lines[3]
+                EmailAddressToSendReportsTo = lines[3],
+                SendEmailReport = bool.Parse(lines[4])
             };
         }
 
@@ -49,7 +51,8 @@ namespace DorbeVex.Client.Library.Repositories
         {
             Directory.CreateDirectory(folder);
             File.WriteAllLines(PathOf(account.Login, ".account"),
-                new[] { account.Login, account.Password, account.Space.ToString(), account.EmailAddressToSendReportsTo });
+                new[] { account.Login, DataProtection.Protect(account.Password), account.Space.ToString(), account.EmailAddressToSendReportsTo,
+                    account.SendEmailReport.ToString() });
         }
 
         /// <summary>
