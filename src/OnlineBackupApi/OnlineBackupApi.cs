@@ -493,14 +493,10 @@ namespace DorbeVex.Api.Online.Backup
 
             try
             {
-                var emailAddress = Account.EmailAddressToSendReportsTo;
-                var enableEmail = Account.SendEmailReport;
-                var fileTypeExtensions = string.Empty;
-
                 // set the online backup properties
-                properties.ReportsEmailAddress = emailAddress;
-                properties.SendEmailReport = enableEmail;
-                properties.FileTypeFilterExtensions = fileTypeExtensions;
+                properties.ReportsEmailAddress = Account.EmailAddressToSendReportsTo;
+                properties.SendEmailReport = Account.SendEmailReport;
+                properties.FileTypeFilterExtensions = string.Empty;
 
                 return ResultCode.Success;
             }
