@@ -59,7 +59,7 @@ namespace DorbeVex.Api
                 using (var frmAuthentication = new FrmAuthentication() { Icon = ImageResource.ApplicationIcon, Text = ApplicationSettings.ApplicationCaption })
                 {
                     frmAuthentication.Users = allLogins;
-                    if (frmAuthentication.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    if (frmAuthentication.ShowDialog() != DialogResult.OK)
                         return false;
                     login = frmAuthentication.SelectedUser;
                 }

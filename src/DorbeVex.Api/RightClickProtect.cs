@@ -25,7 +25,7 @@ namespace DorbeVex.Api
                 List<string> folderList;
                 SeparateFilesFolders(pathList, out fileList, out folderList);
 
-                bool isProtected = DorbeVex.Api.RightClick.Protect(folderList, fileList);
+                bool isProtected = RightClick.Protect(folderList, fileList);
 
                 if (isProtected)
                 {

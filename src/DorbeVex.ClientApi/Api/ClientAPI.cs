@@ -23,14 +23,14 @@ namespace DorbeVex.Api
 	{
 		private readonly ILog log = LogManager.GetLog(MethodBase.GetCurrentMethod().DeclaringType);
 
-		private Client.Library.Core.User.Account account;
+		private Account account;
 
 		public ClientAPI()
 		{
 			account = null;
 		}
 
-		public Client.Library.Core.User.Account Account
+		public Account Account
 		{
 			get
 			{
